@@ -280,10 +280,10 @@ namespace Certes.Windows.Forms
                         if (!this.TableStyles.Contains(listName))
                         {
                             DataGridTableStyle tableStyle = new DataGridTableStyle(manager);
+                            tableStyle.MappingName = listName;
                             this.TableStyles.Add(tableStyle);
                         }
-                        // The lookup relies on the new style's mapping name equaling the name from
-                        // GetListName.
+                        // The new style is named after the list, so the lookup below finds it.
                         DataGridTableStyle dataGridTableStyle = this.TableStyles[this.GetListName(dataSource, manager)];
                         for (int i = 0; i < dataGridTableStyle.GridColumnStyles.Count; i++)
                         {
