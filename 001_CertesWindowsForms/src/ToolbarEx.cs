@@ -95,6 +95,9 @@ namespace Certes.Windows.Forms
 				// key's own position, and the button lands between its lower and higher priority
 				// neighbours.
 				Buttons.Insert(priorityIndex , button);
+				// Mono's Insert leaves the button without its tool bar, so it is never laid out or
+				// drawn; setting it again through the indexer attaches it.
+				Buttons[priorityIndex] = button;
 				additionSuccessful = true;
 			}
 
@@ -116,6 +119,7 @@ namespace Certes.Windows.Forms
 				_buttonPriorities.Add(priority, separator);
 				int priorityIndex = DetermineIndexFromPriority(priority, _buttonPriorities);
 				Buttons.Insert(priorityIndex , separator);
+				Buttons[priorityIndex] = separator;
 				additionSuccessful = true;
 			}
 
