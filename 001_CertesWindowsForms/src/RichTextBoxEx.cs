@@ -178,7 +178,7 @@ namespace Certes.Windows.Forms
 			_rtxt.Font 			= new Font("Verdana", 8.0f);
 
 			// The editor's Fill panel is added before the toolbar panel; WinForms docks
-			// later-added controls first, so the toolbar takes the top 24 pixels and the editor
+			// later-added controls first, so the toolbar takes the top 26 pixels and the editor
 			// fills what is left.
 			Panel panel = new Panel();
 			panel.Dock = DockStyle.Fill;
@@ -202,7 +202,9 @@ namespace Certes.Windows.Forms
 		/// </summary>
 		private void InitializeToolBar() 
 		{ 
-			// Holder panel that pins the toolbar to the top at a fixed height of 24 pixels.
+			// Holder panel that pins the toolbar to the top at a fixed height of 26 pixels, the
+			// height Mono's tool bar gives itself; at any other height the docked tool bar and the
+			// panel resize each other without end.
 			Panel				panToolBar		= new Panel();
 
 			// Create toolbar buttons
@@ -327,7 +329,7 @@ namespace Certes.Windows.Forms
 				);
 
 			panToolBar.Dock = DockStyle.Top;
-			panToolBar.Height = 24;
+			panToolBar.Height = 26;
 			panToolBar.Controls.Add(_toolBar);
 
 			this.Controls.Add(panToolBar);

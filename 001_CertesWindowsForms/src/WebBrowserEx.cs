@@ -206,7 +206,8 @@ namespace Certes.Windows.Forms
 
 			Panel panToolBar	= new Panel();
 			panToolBar.Dock 	= DockStyle.Top;
-			panToolBar.Height 	 = 24;
+			// The height Mono's tool bar gives itself, as in RichTextBoxEx.
+			panToolBar.Height 	 = 26;
 
 			// All toolbar buttons share one handler, which identifies the clicked button by
 			// comparing it with the fields above.
