@@ -1,0 +1,40 @@
+using System.Drawing;
+using Certes.Resources;
+using Xunit;
+
+namespace Certes.Tests
+{
+	public class ResourcesTests
+	{
+		// A caller's attribute: it subclasses the abstract one and sets its manager.
+		class IntlDescriptionAttribute : LocalizedDescriptionAttribute
+		{
+			public IntlDescriptionAttribute(string key) : base(key)
+			{
+				_rm = ResourceLoader.IntlResources;
+			}
+		}
+
+		enum Platform
+		{
+			[IntlDescription("OperatingSystem.WinXP")] Xp,
+			Plain
+		}
+
+		[Fact]
+		public void LocalizedDescriptionReadsKeyOfEnumMember()
+		{
+			Assert.Equal("Windows XP", LocalizedDescriptionAttribute.GetDescriptionForObject(Platform.Xp));
+			Assert.Equal("Windows XP", LocalizedDescriptionAttribute.GetDescriptionForObject(Platform.Xp));
+			Assert.Null(LocalizedDescriptionAttribute.GetDescriptionForObject(Platform.Plain));
+		}
+
+		[Fact]
+		public void ResourceLoaderReadsImagesAndIds()
+		{
+			Assert.Equal(new Size(16, 16), ((Bitmap)ResourceLoader.Resources.GetObject("FullBrowser16")).Size);
+			Assert.Equal(new Size(24, 24), ((Bitmap)ResourceLoader.Resources.GetObject("auctionHammerAnimate24")).Size);
+			Assert.NotEqual(ResourceLoader.Resources.GetString("ToolBar.Cut.Id"), ResourceLoader.Resources.GetString("ToolBar.Copy.Id"));
+		}
+	}
+}
