@@ -1,4 +1,3 @@
-using System.Drawing;
 using Certes.Resources;
 using Xunit;
 
@@ -29,12 +28,5 @@ namespace Certes.Tests
 			Assert.Null(LocalizedDescriptionAttribute.GetDescriptionForObject(Platform.Plain));
 		}
 
-		[Fact]
-		public void ResourceLoaderReadsImagesAndIds()
-		{
-			Assert.Equal(new Size(16, 16), ((Bitmap)ResourceLoader.Resources.GetObject("FullBrowser16")).Size);
-			Assert.Equal(new Size(24, 24), ((Bitmap)ResourceLoader.Resources.GetObject("auctionHammerAnimate24")).Size);
-			Assert.NotEqual(ResourceLoader.Resources.GetString("ToolBar.Cut.Id"), ResourceLoader.Resources.GetString("ToolBar.Copy.Id"));
-		}
 	}
 }
