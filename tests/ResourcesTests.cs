@@ -27,6 +27,5 @@ namespace Certes.Tests
 			Assert.Equal("Windows XP", LocalizedDescriptionAttribute.GetDescriptionForObject(Platform.Xp));
 			Assert.Null(LocalizedDescriptionAttribute.GetDescriptionForObject(Platform.Plain));
 		}
-
 	}
 }
