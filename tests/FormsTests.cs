@@ -127,6 +127,10 @@ namespace Certes.Tests
 				grid.Hover(grid.Cell(0, 1));
 				grid.Press(grid.Cell(0, 1));
 				Assert.Equal(true, table.Rows[0]["Sold"]);
+				table.Rows[2]["Sold"] = DBNull.Value;
+				grid.Hover(grid.Cell(2, 1));
+				grid.Press(grid.Cell(2, 1));
+				Assert.Equal(true, table.Rows[2]["Sold"]);
 
 				grid.CurrentCell = new DataGridCell(2, 0);
 				Assert.True(grid.IsSelected(2));

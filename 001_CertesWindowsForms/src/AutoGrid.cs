@@ -89,8 +89,8 @@ namespace Certes.Windows.Forms
                     try
                     {
                         // An IndexOutOfRangeException from reading the cell is caught below and
-                        // only deactivates the tooltip; any other exception passes through.
-                        m_ToolTip.SetToolTip(this, this[m_HitRow, m_HitCol].ToString() );
+                        // only deactivates the tooltip; an empty cell gives an empty tooltip.
+                        m_ToolTip.SetToolTip(this, Convert.ToString(this[m_HitRow, m_HitCol]) );
                         //activate the tooltip for display
                         m_ToolTip.Active = true;
                     }
@@ -119,16 +119,15 @@ namespace Certes.Windows.Forms
             {
                 return;
             }
-            // Selects the row stored by the mouse-move handler, not testInfo.Row, so it depends on
-            // a mouse move having recorded the row under the pointer.
-            Select(m_HitRow);
+            // Selects the row under the pointer.
+            Select(testInfo.Row);
 
             // The exact type test means only DataGridBoolColumn itself, not a subclass, gets the
-            // toggle, and the cell must hold a bool for the cast to succeed.
+            // toggle; an empty cell counts as false, so it becomes true.
             DataGridColumnStyle dgc = this.GetCurrentTableStyle().GridColumnStyles[testInfo.Column];
             if( dgc.GetType() == typeof(DataGridBoolColumn))
             {
-                this[testInfo.Row , testInfo.Column] = !((bool)this[testInfo.Row, testInfo.Column]);
+                this[testInfo.Row , testInfo.Column] = !true.Equals(this[testInfo.Row, testInfo.Column]);
             }
         }
 
@@ -252,6 +251,7 @@ namespace Certes.Windows.Forms
             {
                 // Make sure we remove our event handlers.
                 this.Navigate -= new NavigateEventHandler(this.OnNavigate);
+                m_ToolTip.Dispose();
             }
             base.Dispose(disposing);
         }
