@@ -314,6 +314,11 @@ namespace Certes.Tests
 				Assert.True(editor.IsDirty);
 				Raise(box, typeof(Control), "OnKeyUp", new KeyEventArgs(Keys.Control | Keys.U));
 				Assert.False(box.SelectionFont.Underline);
+				box.SelectionFont = new Font("Courier New", 14f);
+				box.Select(0, 11);
+				Raise(box, typeof(Control), "OnKeyUp", new KeyEventArgs(Keys.Control | Keys.B));
+				box.Select(6, 5);
+				Assert.Equal(14f, box.SelectionFont.Size);
 
 				Click(toolBar, 1);
 				Assert.Equal("hello ", box.Text);

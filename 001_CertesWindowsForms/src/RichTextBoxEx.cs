@@ -4,8 +4,8 @@
  * asked, then the KeyUp handler if asked. Toolbar clicks and shortcuts both send bold, italic and
  * underline through ChangeFontStyle, which rebuilds the selection font from its current style
  * flags. Alignment, bullets, indents and clipboard actions go straight to the RichTextBox
- * selection properties and methods. Every toolbar click and every key release in the editor sets
- * the IsDirty flag, which callers can read and reset.
+ * selection properties and methods. Every toolbar action that completes and every key release in
+ * the editor sets the IsDirty flag, which callers can read and reset.
  */
 using System;
 using System.Drawing;
@@ -124,8 +124,8 @@ namespace Certes.Windows.Forms
         }
 
 		/// <summary>
-		/// Set to true by every toolbar click and key release and never cleared inside this class,
-		/// so a caller resets it itself, for example after saving.
+		/// Set to true by every completed toolbar action and key release and never cleared inside this
+		/// class, so a caller resets it itself, for example after saving.
 		/// </summary>
 		public bool IsDirty
         {
@@ -160,6 +160,8 @@ namespace Certes.Windows.Forms
 		/// </summary>
 		public RichTextBoxEx(bool showToolBar, bool enableHotKeys)
 		{
+			_showToolBar = showToolBar;
+			_enableHotKeys = enableHotKeys;
 			InitializeUI(showToolBar, enableHotKeys);
 		}
 
@@ -346,7 +348,7 @@ namespace Certes.Windows.Forms
 		{
 			ToolBarButton tbb = e.Button;
 			// An exception from any formatting or clipboard call is discarded, and the content is
-			// still marked dirty afterwards.
+			// then not marked dirty.
 			try 
 			{
 				if (tbb.Equals(_tbbBold)) 
@@ -405,11 +407,11 @@ namespace Certes.Windows.Forms
 					int iIndentSize = _rtxt.SelectionIndent - IndentDistance;
 					_rtxt.SelectionIndent = (iIndentSize > 0) ? iIndentSize : 0;
 				}
+				_isDirty = true;
 			} 
 			catch 
 			{
 			}
-			_isDirty = true;
 		}
 
 		/// <summary>
@@ -455,6 +457,11 @@ namespace Certes.Windows.Forms
 		/// </summary>
 		private void ChangeFontStyle(FontStyle toggleStyle) 
 		{
+			// A selection spanning several fonts has no SelectionFont, and is left as it is.
+			if (_rtxt.SelectionFont == null)
+			{
+				return;
+			}
 			// All four current flags are read first so the rebuilt font keeps every style except
 			// the one being toggled.
 			bool bBold			= _rtxt.SelectionFont.Bold;
