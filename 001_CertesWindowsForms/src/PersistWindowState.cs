@@ -92,6 +92,7 @@ namespace Certes.Windows.Forms
 				m_fwsState = FormWindowState.Normal;
 			}
 			Key.SetValue("WindowState", (int) m_fwsState);
+			Key.Close();
 		}
 
 		private void OnLoad(object sender, System.EventArgs e) {
@@ -106,6 +107,7 @@ namespace Certes.Windows.Forms
 				int Width = (int) Key.GetValue("Width", m_frmForm.Width);
 				int Height = (int) Key.GetValue("Height", m_frmForm.Height);
 				FormWindowState WindowState = (FormWindowState) Key.GetValue("WindowState", (int) m_frmForm.WindowState);
+				Key.Close();
 
 				m_frmForm.Location = new Point(x, y);
 				m_frmForm.Size = new Size(Width, Height);
