@@ -270,6 +270,7 @@ namespace Certes.Windows.Forms
 			// and the animation.
 			_webBrowser.DocumentCompleted 	+= new WebBrowserDocumentCompletedEventHandler(WebBrowser_DocumentComplete);
 			_webBrowser.Navigating		+= new WebBrowserNavigatingEventHandler(WebBrowser_BeforeNavigate);
+			_webBrowser.Navigated		+= new WebBrowserNavigatedEventHandler(WebBrowser_AfterNavigate);
 			_webBrowser.Dock = DockStyle.Fill;
 
 			Panel panBrowser		= new Panel();
@@ -388,8 +389,7 @@ namespace Certes.Windows.Forms
 		/// </summary>
 		public void WebBrowser_AfterNavigate(object sender, System.Windows.Forms.WebBrowserNavigatedEventArgs e) 
 		{
-			// Navigate calls this directly with null arguments, which are never read; a null Url
-			// throws here.
+			// Runs once the browser has moved to the new address, so Url is the new page's.
 			_txtLocation.Text = _webBrowser.Url.ToString();
 		}
 
@@ -404,11 +404,9 @@ namespace Certes.Windows.Forms
 				// Only a string in the first position is used as the address; no arguments or a
 				// non-string first argument load about:blank, and further arguments are ignored.
 				string sURL			= (data.Length > 0 && (data[0] is String)) ? (string)(data[0]) : "about:blank";
+				// The Navigated and DocumentCompleted handlers copy the new address into the
+				// address field.
 				_webBrowser.Navigate(sURL);
-				// Copies the browser's Url into the address field as soon as the load has been
-				// started; the DocumentCompleted handler writes it again once the load finishes,
-				// and a throw here is swallowed by the catch.
-				WebBrowser_AfterNavigate(null, null);
 			} 
 			catch (Exception /*ex*/) 
 			{
