@@ -22,9 +22,10 @@ namespace Certes.Util
 		{
 			_parameters = new StringDictionary();
 
-			// Splits on a leading -, -- or / and on = or :, into at most three parts; "/out=a:b"
-			// gives "", "out" and "a:b", "-v" gives "" and "v", and a bare word gives one part.
-			Regex regUnknown = new Regex("^-{1,2}|^/|=|:", 
+			// Splits on a leading -, -- or / and on the first = or : after it, into at most three
+			// parts; "/out=a:b" gives "", "out" and "a:b", "-v" gives "" and "v", and a bare word
+			// such as C:\dir or http://host gives one part.
+			Regex regUnknown = new Regex("^-{1,2}|^/|(?<=^(?:-{1,2}|/)[^=:]*)[=:]", 
 				RegexOptions.IgnoreCase | RegexOptions.Compiled);
 
 			// Removes one optional quote character from each end of a value.
