@@ -14,14 +14,15 @@ namespace Certes.Tests
 		public void CommandLineArgumentsParsesSwitchesAndValues()
 		{
 			CommandLineArguments args = new CommandLineArguments(new[] {
-				"stray", "-a", "--b", "next value", "/c=\"quoted\"", "-name:'x:y'", "-a=again", "-Last" });
+				"stray", "-a", "--b", "next value", "/c=\"quoted\"", "-name:'x:y'", "-a=again", "-dir", "C:\\temp", "-Last" });
 			Assert.Equal("True", args["a"]);
 			Assert.Equal("next value", args["B"]);
 			Assert.Equal("quoted", args["c"]);
 			Assert.Equal("x:y", args["name"]);
+			Assert.Equal("C:\\temp", args["dir"]);
 			Assert.Equal("True", args["last"]);
 			Assert.Null(args["stray"]);
-			Assert.Equal(5, args.Count);
+			Assert.Equal(6, args.Count);
 		}
 
 		[Fact]
@@ -29,6 +30,7 @@ namespace Certes.Tests
 		{
 			Assert.True(ConvertEx.IsNumeric("-1,234.5e2"));
 			Assert.False(ConvertEx.IsNumeric("abc"));
+			Assert.False(ConvertEx.IsNumeric(null));
 			Assert.True(ConvertEx.SafeToBoolean("True"));
 			Assert.True(ConvertEx.SafeToBoolean("1"));
 			Assert.False(ConvertEx.SafeToBoolean("2"));

@@ -29,7 +29,7 @@ namespace Certes.Util
 
 				return true;
 			}
-			catch (System.FormatException)
+			catch (Exception)
 			{
 				return false;
 			}
