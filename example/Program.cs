@@ -1,6 +1,7 @@
 /*
- * Example caller of the 001 controls: one window with a rich text editor, a web browser panel, an
- * auto-sizing grid and a list view sorted by the clicked column, whose placement is remembered.
+ * Example caller of the Certes.Windows.Forms controls: one window with a rich text editor, a web
+ * browser panel, an auto-sizing grid and a list view sorted by the clicked column, whose placement
+ * is remembered.
  */
 using System;
 using System.Data;
