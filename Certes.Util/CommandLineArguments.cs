@@ -25,18 +25,18 @@ namespace Certes.Util
 			// Splits on a leading -, -- or / and on the first = or : after it, into at most three
 			// parts; "/out=a:b" gives "", "out" and "a:b", "-v" gives "" and "v", and a bare word
 			// such as C:\dir or http://host gives one part.
-			Regex regUnknown = new Regex("^-{1,2}|^/|(?<=^(?:-{1,2}|/)[^=:]*)[=:]", 
+			Regex regSplitter = new Regex("^-{1,2}|^/|(?<=^(?:-{1,2}|/)[^=:]*)[=:]", 
 				RegexOptions.IgnoreCase | RegexOptions.Compiled);
 
 			// Removes one optional quote character from each end of a value.
-			Regex regSingle = new Regex("^['\"]?(.*?)['\"]?$", 
+			Regex regQuotes = new Regex("^['\"]?(.*?)['\"]?$", 
 				RegexOptions.IgnoreCase | RegexOptions.Compiled);
 
 			string Parameter = null;
 
 			foreach(string arg in args)
 			{
-				string[] Parts = regUnknown.Split(arg, 3);
+				string[] Parts = regSplitter.Split(arg, 3);
 
 				switch (Parts.Length)
 				{
@@ -47,7 +47,7 @@ namespace Certes.Util
 						{
 							if (!_parameters.ContainsKey(Parameter))
 							{
-								Parts[0] = regSingle.Replace(Parts[0],"$1");
+								Parts[0] = regQuotes.Replace(Parts[0],"$1");
 								_parameters.Add(Parameter, Parts[0]);
 							}
 
@@ -78,7 +78,7 @@ namespace Certes.Util
 
 						if (!_parameters.ContainsKey(Parameter))
 						{
-							Parts[2] = regSingle.Replace(Parts[2], "$1");
+							Parts[2] = regQuotes.Replace(Parts[2], "$1");
 							_parameters.Add(Parameter, Parts[2]);
 						}
 
