@@ -177,7 +177,7 @@ namespace Certes.Util
 						_type = OperatingSystemType.Win95;
 					}
 				}
-				else if ((int)os.Platform == 0)
+				else if (os.Platform == PlatformID.Win32S)
 				{
 					_type = OperatingSystemType.Win32s;
 				}
