@@ -237,7 +237,7 @@ namespace Certes.Windows.Forms
                     this.minimumColumnWidth = value;
                     // PerformLayout runs OnLayout so the new floor is applied before listeners
                     // hear of the change; setting the same value again does nothing.
-                    this.PerformLayout((Control)this, "MinimumColumnWidth");
+                    this.PerformLayout(this, "MinimumColumnWidth");
                     this.OnMinimumColumnWidthChanged(EventArgs.Empty);
                 }
             }
@@ -353,7 +353,6 @@ namespace Certes.Windows.Forms
                 if (ds is Array)
                 {
                     itemType = dataSource.GetType();
-                    ds = (Array)ds;
                 }
                 if (ds is IListSource)
                 {
