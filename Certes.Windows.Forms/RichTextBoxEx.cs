@@ -66,7 +66,7 @@ namespace Certes.Windows.Forms
 		/// Step added to or taken from SelectionIndent by the indent buttons; nothing range-checks
 		/// it, only the decrease result is clamped at zero.
 		/// </summary>
-		private int		_indentDistance		= 10;
+		private int		_indentDistance		= CONST_INDENT_DEFAULT;
  
 		/* Resources */ 
 		private static ResourceManager _rmResources = ResourceLoader.Resources;
@@ -255,7 +255,7 @@ namespace Certes.Windows.Forms
 				);
 
 			// Separator
-			_toolBar.AddToolBarButtonSeparator(CONST_INDENT_DEFAULT);
+			_toolBar.AddToolBarButtonSeparator(10);
 			
 			_toolBar.AddToolBarButton(
 				_tbbBold, 
